@@ -1,0 +1,8 @@
+using UnityEngine;
+using UnityScript.Lang;
+
+[System.Serializable]
+public enum BloomScreenBlendMode {
+    Screen = 0,
+    Add = 1,
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+using UnityScript.Lang;
+
+[System.Serializable]
+public enum ColorCorrectionMode {
+    Simple = 0,
+    Advanced = 1,
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityScript.Lang;
+
+[System.Serializable]
+public enum DofResolution {
+    High = 2,
+    Medium = 3,
+    Low = 4,
+}

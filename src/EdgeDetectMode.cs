@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityScript.Lang;
+
+[System.Serializable]
+public enum EdgeDetectMode {
+    TriangleDepthNormals = 0,
+    RobertsCrossDepthNormals = 1,
+    SobelDepth = 2,
+    SobelDepthThin = 3,
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityScript.Lang;
+
+[System.Serializable]
+public enum HDRBloomMode {
+    Auto = 0,
+    On = 1,
+    Off = 2,
+}

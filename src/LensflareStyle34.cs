@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityScript.Lang;
+
+[System.Serializable]
+public enum LensflareStyle34 {
+    Ghosting = 0,
+    Anamorphic = 1,
+    Combined = 2,
+}

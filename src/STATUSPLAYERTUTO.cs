@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityScript.Lang;
+
+[System.Serializable]
+public enum STATUSPLAYERTUTO {
+    IDLE = 0,
+    BOUNCING = 1,
+    DOUBLEBOUNDING = 2,
+    DEAD = 3,
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityScript.Lang;
+
+[System.Serializable]
+public enum SunShaftsResolution {
+    Low = 0,
+    Normal = 1,
+    High = 2,
+}

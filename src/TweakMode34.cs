@@ -1,0 +1,8 @@
+using UnityEngine;
+using UnityScript.Lang;
+
+[System.Serializable]
+public enum TweakMode34 {
+    Basic = 0,
+    Complex = 1,
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityScript.Lang;
+
+[System.Serializable]
+public enum monsterType {
+    Dragon = 0,
+    Ghost = 1,
+    Mummy = 2,
+    Orc = 3,
+    Werewolf = 4,
+    Zombie = 5,
+}
