@@ -1,0 +1,15 @@
+// Stand-in for the TubeRenderer plug-in, a renderer that draws a tube through its vertices: a plain
+// component that keeps what myTunnelScript.cs sets on it. It draws nothing.
+using UnityEngine;
+
+[System.Serializable]
+public class TubeRenderer : MonoBehaviour {
+	public bool useMeshCollision;
+	public TubeVertex[] vertices;
+	public int crossSegments;
+	public Material material;
+}
+
+[System.Serializable]
+public class TubeVertex {
+}
