@@ -77,9 +77,9 @@ public class genRailsTuto : MonoBehaviour {
 		listRailsGenerated=new GameObject[nbRails];
 		listMonstersGenerated=new GameObject[nbRails];
 
-		// Lays idStart pieces from the first prefab, so idStart must be at least 2 and less than
-		// nbRails, or the id+1 and idBehind lookups below run off the array.
-		for(int ff=0; ff!=idStart; ff++){
+		// Lays all nbRails pieces from the first prefab, so idStart must be at least 1 and less than
+		// nbRails-1, or the id+1 and idBehind lookups below run off the array.
+		for(int ff=0; ff!=nbRails; ff++){
 			var r=Random.Range(0, listRailsPrefabs.Length);
 						
 			// a little bizarre when you analyse it closely
