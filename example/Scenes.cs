@@ -8,7 +8,10 @@ public static class Scenes {
 	static readonly Color Black = new Color(0, 0, 0, 1), Rock = new Color(0.5f, 0.4f, 0.3f, 1), Red = new Color(0.8f, 0.1f, 0.1f, 1);
 	static readonly Color Green = new Color(0.3f, 0.7f, 0.3f, 1), Gold = new Color(1, 0.8f, 0.2f, 1);
 
+	/// <summary>Registers the scenes for Application.LoadLevel, on a 1280 x 720 screen.</summary>
 	public static void Register () {
+		Screen.width = 1280;
+		Screen.height = 720;
 		Loop.scenes["splash"] = Splash;
 		Loop.scenes["mainMenu"] = MainMenu;
 		Loop.scenes["HauntedMineAdventure.1.0"] = Level;

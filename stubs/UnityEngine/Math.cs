@@ -46,7 +46,6 @@ namespace UnityEngine {
 		public static Vector4 operator - (Vector4 a) { return new Vector4(-a.x, -a.y, -a.z, -a.w); }
 		public static Vector4 operator * (Vector4 a, float d) { return new Vector4(a.x * d, a.y * d, a.z * d, a.w * d); }
 		public static Vector4 operator * (float d, Vector4 a) { return a * d; }
-		public static Vector4 operator / (Vector4 a, float d) { return new Vector4(a.x / d, a.y / d, a.z / d, a.w / d); }
 	}
 
 	public struct Quaternion {
