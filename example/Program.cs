@@ -68,8 +68,8 @@ public static class Program {
 		foreach (var s in m.scales) text += " " + s.Key + " scale " + s.Value;
 		foreach (var t in m.textures) {
 			text += " " + t.Key + (t.Value.name != null ? " " + t.Value.name : "");
-			var pixels = t.Value is Texture2D ? ((Texture2D)t.Value).pixels : null;
-			if (pixels != null && pixels.Length > 1) text += " " + ((Texture2D)t.Value).width + "x" + ((Texture2D)t.Value).height + " alpha " + string.Join(" ", pixels.Take(((Texture2D)t.Value).width).Select(p => p.a.ToString("0.00")));
+			var texture = t.Value as Texture2D;
+			if (texture && texture.pixels.Length > 1) text += " " + texture.width + "x" + texture.height + " alpha " + string.Join(" ", texture.pixels.Take(texture.width).Select(p => p.a.ToString("0.00")));
 		}
 		return text;
 	}

@@ -26,8 +26,6 @@ static class Game {
 		return done();
 	}
 
-	public static GameObject Find (string name) { return Loop.objects.FirstOrDefault(o => o.name == name && o.active); }
-
 	public static T Script<T> () where T : Component { return Loop.objects.Select(o => o.GetComponent<T>()).FirstOrDefault(c => c); }
 
 	public static bool Shows (string text) { return Loop.objects.Any(o => o.active && o.GetComponent<TextMesh>() && o.GetComponent<TextMesh>().text == text); }

@@ -100,7 +100,7 @@ public class LevelTests {
 		Assert.True(Game.RunUntil(() => !monster, 5));
 		Assert.Equal("TriggerHit", p.playerAnimCtrl.trigger);
 		Assert.Equal("slap", p.audio.played.name);
-		Assert.NotNull(Game.Find("particleHit(Clone)"));
+		Assert.NotNull(GameObject.Find("particleHit(Clone)"));
 		Assert.InRange(p.finalTrouilloMeter, 410, 500);
 		Loop.Run(2);
 		Assert.InRange(p.finalTrouilloMeter, 390, 410);

@@ -6,9 +6,9 @@ public class MenuTests {
 	public void SplashFadesTheBlackQuadThenLoadsTheMenu () {
 		var log = Game.Start("splash");
 		Loop.Run(3);
-		Assert.InRange(Game.Find("GOQuadBlack").renderer.material.color.a, 0.44f, 0.47f);
-		Assert.InRange(Game.Find("earth").transform.position.y, -8f, -6.5f);
-		Assert.Null(Game.Find("PleaseWaitLoading"));
+		Assert.InRange(GameObject.Find("GOQuadBlack").renderer.material.color.a, 0.44f, 0.47f);
+		Assert.InRange(GameObject.Find("earth").transform.position.y, -8f, -6.5f);
+		Assert.Null(GameObject.Find("PleaseWaitLoading"));
 		Assert.True(Game.RunUntil(() => Loop.scene == "mainMenu", 3));
 		Assert.InRange(Loop.frames, 0, 1);
 		Assert.Contains("Loaded level mainMenu", log.ToString());
@@ -18,15 +18,15 @@ public class MenuTests {
 	public void PlaySwitchesTheBannersAsksForAnAdAndLoadsTheLevelASecondLater () {
 		var log = Game.Start("mainMenu");
 		Loop.Run(0.5f);
-		Assert.NotNull(Game.Find("BannerAchievements"));
-		Assert.Null(Game.Find("BannerHint"));
+		Assert.NotNull(GameObject.Find("BannerAchievements"));
+		Assert.Null(GameObject.Find("BannerHint"));
 		Loop.Click(640, 360);
 		Loop.Frame();
-		Assert.Null(Game.Find("BannerPlay"));
-		Assert.Null(Game.Find("BannerAchievements"));
-		Assert.Null(Game.Find("BannerLeaderboards"));
-		Assert.NotNull(Game.Find("BannerHint"));
-		Assert.NotNull(Game.Find("BannerPleaseWaitLoading"));
+		Assert.Null(GameObject.Find("BannerPlay"));
+		Assert.Null(GameObject.Find("BannerAchievements"));
+		Assert.Null(GameObject.Find("BannerLeaderboards"));
+		Assert.NotNull(GameObject.Find("BannerHint"));
+		Assert.NotNull(GameObject.Find("BannerPleaseWaitLoading"));
 		Assert.Equal("menuSound", Game.Script<mainMenu>().audio.played.name);
 		Assert.Contains("ShowInterstitial asked", log.ToString());
 		Loop.Run(58 / 60f);
@@ -42,7 +42,7 @@ public class MenuTests {
 		Loop.Click(100, 100);
 		Loop.Run(2);
 		Assert.Equal("mainMenu", Loop.scene);
-		Assert.NotNull(Game.Find("BannerPlay"));
+		Assert.NotNull(GameObject.Find("BannerPlay"));
 		Assert.DoesNotContain("ShowInterstitial", log.ToString());
 		Loop.Send("OnResume");
 		Assert.Contains("refetchInterstitial asked", log.ToString());

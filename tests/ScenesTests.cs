@@ -8,7 +8,7 @@ public class ScenesTests {
 	public void TheBonusTurnsEveryFrame () {
 		Game.Start("HauntedMineAdventure.1.0");
 		Loop.Frame();
-		Transform bonus = Game.Find("Bonus").transform;
+		Transform bonus = GameObject.Find("Bonus").transform;
 		for (int i = 0; i < 3; i++) {
 			Quaternion before = bonus.rotation;
 			Loop.Frame();
@@ -43,7 +43,7 @@ public class ScenesTests {
 	[Fact]
 	public void TheSecondCameraFollowsTheKartAndLooksAtIt () {
 		Game.Start("HauntedMineAdventure.1.0");
-		Transform camera = Game.Find("Camera2").transform, kart = Game.Find("Kart").transform;
+		Transform camera = GameObject.Find("Camera2").transform, kart = GameObject.Find("Kart").transform;
 		Loop.Frame();
 		float gap = Vector3.Distance(camera.position, kart.position + new Vector3(0, 6, -8));
 		Loop.Run(3);
@@ -58,7 +58,7 @@ public class ScenesTests {
 	public void TheTunnelBuildsATubeToItsTargetAndTakesTheTargetUnderIt () {
 		Game.Start("HauntedMineAdventure.1.0");
 		Loop.Frame();
-		var tube = Game.Find("myTunnelGenerated").GetComponent<TubeRenderer>();
+		var tube = GameObject.Find("myTunnelGenerated").GetComponent<TubeRenderer>();
 		myTunnelScript tunnel = Game.Script<myTunnelScript>();
 		Assert.Equal(20, tube.vertices.Length);
 		Assert.Equal(8, tube.crossSegments);
@@ -74,7 +74,7 @@ public class ScenesTests {
 	public void TheAttenuationBuildsItsLookupTextureOnTheSharedMaterial () {
 		Game.Start("HauntedMineAdventure.1.0");
 		Loop.Run(2 / 60f);
-		var texture = (Texture2D)Game.Find("Lantern").renderer.sharedMaterial.GetTexture("_LookupTexture");
+		var texture = (Texture2D)GameObject.Find("Lantern").renderer.sharedMaterial.GetTexture("_LookupTexture");
 		Assert.Equal(16, texture.width);
 		Assert.Equal(16, texture.height);
 		Assert.Equal(FilterMode.Bilinear, texture.filterMode);
@@ -90,7 +90,7 @@ public class ScenesTests {
 		Loop.Frame();
 		Assert.All(g.listRailsGenerated, r => Assert.Equal("RailStraight(Clone)", r.name));
 		Assert.InRange(g.Kart.transform.position.z, 28, 28.1f);
-		Assert.InRange(Game.Find("Orc").GetComponentsInChildren<Renderer>()[0].material.color.a, 0, 0.1f);
+		Assert.InRange(GameObject.Find("Orc").GetComponentsInChildren<Renderer>()[0].material.color.a, 0, 0.1f);
 		GameObject head = g.listRailsGenerated[0];
 		Loop.Run(2);
 		Assert.NotSame(head, g.listRailsGenerated[0]);
@@ -99,13 +99,13 @@ public class ScenesTests {
 		Loop.Run(0.2f);
 		Assert.Equal(STATUSPLAYERTUTO.BOUNCING, playerTuto._statusPlayer);
 		Assert.True(p.transform.localPosition.y > 1);
-		var orc = Game.Find("Orc");
+		var orc = GameObject.Find("Orc");
 		Assert.Equal("orc_chomp", orc.GetComponent<Animation>().playing);
 		Assert.Equal(1, orc.GetComponentsInChildren<Renderer>()[0].material.color.a);
-		Assert.Null(Game.Find("particleHit(Clone)"));
+		Assert.Null(GameObject.Find("particleHit(Clone)"));
 		Assert.True(Game.RunUntil(() => p.playerAnimCtrl.trigger == "TriggerHit", 4));
 		Assert.InRange(g.Kart.transform.position.z, 46.9f, 48);
-		Assert.NotNull(Game.Find("particleHit(Clone)"));
+		Assert.NotNull(GameObject.Find("particleHit(Clone)"));
 		Assert.Equal("slap", p.audio.played.name);
 	}
 }

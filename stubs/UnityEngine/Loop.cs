@@ -146,10 +146,14 @@ namespace UnityEngine {
 					if (!(a.isTrigger || b.isTrigger) || amin.x > bmax.x || bmin.x > amax.x || amin.y > bmax.y || bmin.y > amax.y || amin.z > bmax.z || bmin.z > amax.z) continue;
 					now.Add((a, b));
 					if (touching.Contains((a, b))) continue;
-					foreach (Component c in a.gameObject.components.ToArray()) if (c is MonoBehaviour && Live((MonoBehaviour)c)) Call((MonoBehaviour)c, "OnTriggerEnter", b);
-					foreach (Component c in b.gameObject.components.ToArray()) if (c is MonoBehaviour && Live((MonoBehaviour)c)) Call((MonoBehaviour)c, "OnTriggerEnter", a);
+					Enter(a, b);
+					Enter(b, a);
 				}
 			touching = now;
+		}
+
+		static void Enter (Collider self, Collider other) {
+			foreach (Component c in self.gameObject.components.ToArray()) if (c is MonoBehaviour && Live((MonoBehaviour)c)) Call((MonoBehaviour)c, "OnTriggerEnter", other);
 		}
 
 		internal static void StartRoutine (MonoBehaviour owner, IEnumerator body) {

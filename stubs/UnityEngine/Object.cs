@@ -123,7 +123,7 @@ namespace UnityEngine {
 		}
 
 		public static GameObject Find (string name) {
-			return Loop.objects.Find(o => o.name == name && o.active && !o.destroyed);
+			return Loop.objects.Find(o => o.name == name && o.active);
 		}
 	}
 
@@ -196,7 +196,7 @@ namespace UnityEngine {
 
 		internal Vector3 InverseTransformPoint (Vector3 p) {
 			if (!ReferenceEquals(parentTransform, null)) p = parentTransform.InverseTransformPoint(p);
-			return Vector3.Divide(localRotation.Inverse() * (p - localPosition), localScale);
+			return Vector3.Divide(localRotation.Normalized().Inverse() * (p - localPosition), localScale);
 		}
 
 		public Vector3 position {
