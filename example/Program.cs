@@ -57,7 +57,7 @@ public static class Program {
 		if (c is Camera) return " camera fov " + ((Camera)c).fieldOfView.ToString("0.0");
 		if (c is TubeRenderer) {
 			var t = (TubeRenderer)c;
-			return " tube " + t.vertices.Length + " segments " + t.crossSegments + " cross" + Describe(t.material);
+			return " tube " + t.vertices.Length + " segments from " + t.vertices[0].point + " to " + t.vertices[t.vertices.Length - 1].point + ", " + t.crossSegments + " cross" + Describe(t.material);
 		}
 		return "";
 	}

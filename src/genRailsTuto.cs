@@ -295,22 +295,15 @@ public class genRailsTuto : MonoBehaviour {
             
 
             Vector4 p=new Vector4(0,0,0,0);
-		        // Blends the four rotations as raw 4-vectors; the result is not normalised and is
-		        // written into the rotation as it is.
+		        // Blends the four rotations as raw 4-vectors, then writes them into the rotation at once.
 		        p=Bezier4(ainit, aimin, aplus, afinal, (float)(1.0f - elapsed/elapsedRef));
 		        
 
 		    
 		Quaternion rot=Kart.transform.rotation;
 		rot.x=p.x;
-		Kart.transform.rotation=rot;
-		rot=Kart.transform.rotation;
 		rot.y=p.y ;
-		Kart.transform.rotation=rot;
-		rot=Kart.transform.rotation;
 		rot.z=p.z;
-		Kart.transform.rotation=rot;
-		rot=Kart.transform.rotation;
 		rot.w=p.w ;
 		Kart.transform.rotation=rot;
 		

@@ -372,9 +372,10 @@ public class genRails : MonoBehaviour {
             if(bBossAlreadyGenerated)
             {
                 // The boss that was just spawned is at idBossToGenerate-1. Each finished segment
-                // uses up one rail of its duration, and at 0 boss time ends and the next boss may
-                // trigger.
+                // uses up one rail of its duration and moves the boss one slot closer, and at 0
+                // boss time ends and the next boss may trigger.
                 listBossNbRailsDuration[idBossToGenerate-1]=listBossNbRailsDuration[idBossToGenerate-1]-1;
+                ((monsterLife)listBossToGenerate[idBossToGenerate-1].GetComponent("monsterLife")).idRail =((monsterLife)listBossToGenerate[idBossToGenerate-1].GetComponent("monsterLife")).idRail-1;
                 if(listBossNbRailsDuration[idBossToGenerate-1]<=0)
                 {
                     bBossTime = false;
@@ -505,18 +506,12 @@ public class genRails : MonoBehaviour {
 		Vector4 orientationCt2 = new Vector4(parentCt2Rail2.rotation.x, parentCt2Rail2.rotation.y, parentCt2Rail2.rotation.z,parentCt2Rail2.rotation.w);
 		Vector4 orientation2 = new Vector4(parentEndRail2.rotation.x, parentEndRail2.rotation.y, parentEndRail2.rotation.z,parentEndRail2.rotation.w);
 		// The four rotations are blended component by component, then written into the kart
-		// rotation one component at a time.
+		// rotation at once.
 		Vector4 t = Bezier4(orientation1 , orientationCt1 , orientationCt2 , orientation2 , 1-(float)(elapsed/elapsedRef));
 		Quaternion kartRotation = Kart.transform.rotation;
 		kartRotation.x = t.x;
-		Kart.transform.rotation = kartRotation;
-		kartRotation = Kart.transform.rotation;
 		kartRotation.y = t.y;
-		Kart.transform.rotation = kartRotation;
-		kartRotation = Kart.transform.rotation;
 		kartRotation.z = t.z;
-		Kart.transform.rotation = kartRotation;
-		kartRotation = Kart.transform.rotation;
 		kartRotation.w = t.w;
 		Kart.transform.rotation = kartRotation;
 

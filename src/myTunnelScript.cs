@@ -64,6 +64,7 @@ public class myTunnelScript : MonoBehaviour {
 		{			
 			var dist = interval * i + transform.position;
 			segmentPos[ i ] = dist;
+			line.vertices[ i ] = new TubeVertex(dist);
 		}
 		// target becomes a child of the tunnel and moves with it from here on.
 		target.parent=transform;

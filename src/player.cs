@@ -238,9 +238,7 @@ public class player : UnityEngine.MonoBehaviour {
             playerAnimCtrl.speed = 1;
         }
         else if (status == STATUSPLAYER.BOUNCING) {
-            // testJump is called first, so the jump sound plays on every tap in the air even when
-            // double jumps are not allowed.
-            if (testJump() && bDoubleBoundAllowed) {
+            if (bDoubleBoundAllowed && testJump()) {
                 playerAnimCtrl.SetTrigger(jumpHash);
                 // A double jump restarts the arc from t = 0 but keeps the current altitude, so the
                 // next frame recomputes height from the curve start. It does not stack on the

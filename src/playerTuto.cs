@@ -222,8 +222,8 @@ public class playerTuto : MonoBehaviour
 		case STATUSPLAYERTUTO.BOUNCING:
 			// A second click only counts when double bouncing is allowed; a DOUBLEBOUNDING player
 			// ignores further clicks.
-			if ( testJump() ) {
-				if ( bDoubleBoundAllowed ) {
+			if ( bDoubleBoundAllowed ) {
+				if ( testJump() ) {
 					playerAnimCtrl.SetTrigger(jumpHash);
 					jumpAltitudeDirection= 1f;
 					cumulTime= 0f;
@@ -241,7 +241,7 @@ public class playerTuto : MonoBehaviour
 		// is jumping/doublebounding or dying ?
 		if ( _statusPlayer != STATUSPLAYERTUTO.DEAD && jumpAltitudeDirection != 0 ) {
 			// Animation "bounding" based on reference
-			jumpAltitudeDuration= jumpAltitudeDurationRefMin + jumpAltitudeDurationRef* genRails.difficulty1_0;
+			jumpAltitudeDuration= jumpAltitudeDurationRefMin + jumpAltitudeDurationRef* genRailsTuto.difficulty1_0;
 			// attention on division par 0 possible !
 			cumulTime+= Time.deltaTime / jumpAltitudeDuration;
 			// Parabola peaking at cumulTime 0.7 with height 0.5 * jumpAltitudeMax; a fresh jump

@@ -12,4 +12,9 @@ public class TubeRenderer : MonoBehaviour {
 
 [System.Serializable]
 public class TubeVertex {
+	public Vector3 point;
+
+	public TubeVertex (Vector3 point) {
+		this.point = point;
+	}
 }

@@ -78,6 +78,8 @@ public class LevelTests {
 		}, 10));
 		Assert.Equal(new[] { "RailBoss(Clone)", "RailBoss(Clone)", "RailBoss(Clone)" }, added);
 		Assert.Equal(0, g.listBossNbRailsDuration[0]);
+		Transform bossRail = g.listBossToGenerate[0].transform.parent.parent;
+		Assert.Equal(System.Array.FindIndex(g.listRailsGenerated, r => r.transform == bossRail) + 1, ((monsterLife)g.listBossToGenerate[0].GetComponent("monsterLife")).idRail);
 		Assert.Equal(1, g.idBossToGenerate);
 		Assert.False(g.bBossAlreadyGenerated);
 	}

@@ -67,6 +67,8 @@ public class ScenesTests {
 		Assert.Equal(22, tube.material.scales["_BumpMap"].y);
 		Assert.Equal(new Vector3(0, 0, 28 + 20 / 19f), tunnel.segmentPos[1]);
 		Assert.Equal(new Vector3(0, 0, 48), tunnel.segmentPos[19]);
+		Assert.Equal(tunnel.segmentPos[1], tube.vertices[1].point);
+		Assert.Equal(tunnel.segmentPos[19], tube.vertices[19].point);
 		Assert.Same(tunnel.transform, tunnel.target.parent);
 	}
 
@@ -84,6 +86,8 @@ public class ScenesTests {
 
 	[Fact]
 	public void TheTutorialRidesTheStraightStartJumpsAndAMonsterBitesAndHits () {
+		Game.Start("HauntedMineAdventure.1.0");
+		Loop.Frame();
 		Game.Start("tutorial");
 		genRailsTuto g = Game.Script<genRailsTuto>();
 		playerTuto p = Game.Script<playerTuto>();
@@ -98,6 +102,7 @@ public class ScenesTests {
 		Loop.Click(640, 360);
 		Loop.Run(0.2f);
 		Assert.Equal(STATUSPLAYERTUTO.BOUNCING, playerTuto._statusPlayer);
+		Assert.Equal(p.jumpAltitudeDurationRefMin, p.jumpAltitudeDuration);
 		Assert.True(p.transform.localPosition.y > 1);
 		var orc = GameObject.Find("Orc");
 		Assert.Equal("orc_chomp", orc.GetComponent<Animation>().playing);
