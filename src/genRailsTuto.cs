@@ -213,8 +213,7 @@ public class genRailsTuto : MonoBehaviour {
 			elapsed+=elapsedRef;
 			oldElapsed=(float)(oldElapsed+elapsedRef);
 			parentEndRail=listRailsGenerated[nbRails-2].transform.Find("End");
-			var r=default(int);
-			r=Random.Range(0, listRailsPrefabs.Length);
+			var r=Random.Range(0, listRailsPrefabs.Length);
 			// The new piece goes on the end of the second-to-last piece, whose "End" is free after
 			// the shift.
 			listRailsGenerated[nbRails-1]=(GameObject)Instantiate(listRailsPrefabs[r], parentEndRail.transform.position,  parentEndRail.transform.rotation);
@@ -294,9 +293,8 @@ public class genRailsTuto : MonoBehaviour {
 		    
             
 
-            Vector4 p=new Vector4(0,0,0,0);
 		        // Blends the four rotations as raw 4-vectors, then writes them into the rotation at once.
-		        p=Bezier4(ainit, aimin, aplus, afinal, (float)(1.0f - elapsed/elapsedRef));
+            Vector4 p=Bezier4(ainit, aimin, aplus, afinal, (float)(1.0f - elapsed/elapsedRef));
 		        
 
 		    

@@ -82,7 +82,7 @@ public class genRails : MonoBehaviour {
         if(bBossTime)
             return;
 	    if(cptLastTimeWorked>0) cptLastTimeWorked--; else
-		if((int)Random.Range(0, chances)==0)
+		if(Random.Range(0, chances)==0)
 		{
             cptLastTimeWorked=chances;
 			int tempforfree=0;
@@ -96,11 +96,11 @@ public class genRails : MonoBehaviour {
 			{
 			    // Random.Range with ints excludes the top value, so a prefab is picked from
 			    // indices 0 to 5. listMonstersPrefabs needs at least 6 entries.
-			    listMonstersGenerated[tempforfree] = (GameObject)Instantiate(listMonstersPrefabs[((int)Random.Range(0, 6))], Vector3.zero, Quaternion.identity);
+			    listMonstersGenerated[tempforfree] = (GameObject)Instantiate(listMonstersPrefabs[Random.Range(0, 6)], Vector3.zero, Quaternion.identity);
 				listMonstersGenerated[tempforfree].transform.parent = listRailsGenerated[idnewrail].transform;
                 listMonstersGenerated[tempforfree].transform.localPosition = Vector3.zero;
                 listMonstersGenerated[tempforfree].transform.localRotation = Quaternion.identity;
-                monsterLife tempoInside=((monsterLife)listMonstersGenerated[tempforfree].GetComponent("monsterLife"));
+                monsterLife tempoInside=(monsterLife)listMonstersGenerated[tempforfree].GetComponent("monsterLife");
                 // The monster starts on the last slot, which is where the new rail goes, and its
                 // idRail then counts down as rails shift.
                 tempoInside.idRail = nbRails-1;
@@ -178,9 +178,9 @@ public class genRails : MonoBehaviour {
 
 		// The first idStart rails are always prefab 0, so the start is straight. appearDist begins
 		// at -2 and adds the distance between consecutive rail origins.
-		for(int i=0;i!=(int)idStart;i++)
+		for(int i=0;i!=idStart;i++)
         {
-            int idRandomRail = (int)Random.Range(0, listRailsPrefabs.Length);
+            int idRandomRail = Random.Range(0, listRailsPrefabs.Length);
             if(i==0)
             {
                 listRailsGenerated[0] = (GameObject)Instantiate(listRailsPrefabs[0], Vector3.zero, Quaternion.identity);
@@ -198,13 +198,13 @@ public class genRails : MonoBehaviour {
 
         for(int i=idStart;i!=nbRails;i++)
         {
-            int idRandomRail = (int)Random.Range(0, listRailsPrefabs.Length);
+            int idRandomRail = Random.Range(0, listRailsPrefabs.Length);
             listRailsGenerated[i] = (GameObject)Instantiate(listRailsPrefabs[0], parentEndRail.transform.position, parentEndRail.transform.rotation);
             listRailsGenerated[i].transform.parent = parentEndRail;
             appearDist+=(listRailsGenerated[i].transform.position-listRailsGenerated[i-1].transform.position).magnitude;
             parentEndRail=listRailsGenerated[i].transform.Find("End");
             // With nbRails 20 the GOOD LUCK banner goes on rail 10.
-            if(i==(int)(nbRails/4)+5)
+            if(i==nbRails/4+5)
             {
                 GameObject tempbanner = (GameObject)Instantiate(BannerPrefab , parentEndRail.transform.position, parentEndRail.transform.rotation);
                 ((myBanner)tempbanner.GetComponent("myBanner")).initMyText("GOOD LUCK!",new Color(1,1,1,1),0.1f,33);
@@ -326,7 +326,7 @@ public class genRails : MonoBehaviour {
     }
 
     public void Update () {
-        oldElapsed=(float)(elapsed);
+        oldElapsed=(float)elapsed;
         // Progress per frame is deltaTime/distE1E2, so one segment lasts about distE1E2*elapsedRef
         // seconds. Longer segments take longer, which keeps speed in world units roughly constant.
         elapsed-=Time.deltaTime/distE1E2;
@@ -461,21 +461,21 @@ public class genRails : MonoBehaviour {
                 }
             } else
             {
-                k = (int)Random.Range(0, listRailsPrefabs.Length);
+                k = Random.Range(0, listRailsPrefabs.Length);
                 // Rerolls until the prefab would not add a fourth rail in a direction already used
                 // 3 or more times. If every prefab is blocked this loop never exits.
-                while((((rail)listRailsPrefabs[k].GetComponent("rail")).bRight && cptnomoreRight>(int)2) ||
-                        (((rail)listRailsPrefabs[k].GetComponent("rail")).bLeft && cptnomoreLeft>(int)2) ||
-                        (((rail)listRailsPrefabs[k].GetComponent("rail")).bUp && cptnomoreUp>(int)2) ||
-                        (((rail)listRailsPrefabs[k].GetComponent("rail")).bDown && cptnomoreDown>(int)2))
+                while((((rail)listRailsPrefabs[k].GetComponent("rail")).bRight && cptnomoreRight>2) ||
+                        (((rail)listRailsPrefabs[k].GetComponent("rail")).bLeft && cptnomoreLeft>2) ||
+                        (((rail)listRailsPrefabs[k].GetComponent("rail")).bUp && cptnomoreUp>2) ||
+                        (((rail)listRailsPrefabs[k].GetComponent("rail")).bDown && cptnomoreDown>2))
                 {
-                        k = (int)Random.Range(0, listRailsPrefabs.Length);
+                        k = Random.Range(0, listRailsPrefabs.Length);
                 }
             }
             listRailsGenerated[nbRails-1] = (GameObject)Instantiate(listRailsPrefabs[k], parentEndRail.transform.position, parentEndRail.transform.rotation);
 			listRailsGenerated[nbRails-1].transform.parent = parentEndRail;
             // difficulty1_0 is in (0,1), so the int cast gives 0 almost always and chances is 3.
-            mayBeSpawnNewMonster(nbRails-1,(int)(3+(int)difficulty1_0));
+            mayBeSpawnNewMonster(nbRails-1,3+(int)difficulty1_0);
 
 
             parentEndRail1 = listRailsGenerated[id].transform.Find("End");
@@ -486,7 +486,7 @@ public class genRails : MonoBehaviour {
 
             // The follower index follows the shift down with the rail array. It is kept above 0 so
             // slot 0, which is fading out, is never read.
-            if(idBehind>((int)0)) {idBehind--;} else {print("oops idBehind deja a zero...");}
+            if(idBehind>0) {idBehind--;} else {print("oops idBehind deja a zero...");}
             parentEndRail1Behind = listRailsGenerated[idBehind].transform.Find("End");
 			parentEndRail2Behind = listRailsGenerated[idBehind+1].transform.Find("End");
 			parentCt1Rail2Behind = listRailsGenerated[idBehind+1].transform.Find("Ct1");

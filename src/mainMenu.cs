@@ -27,7 +27,7 @@ public GUIStyle buttonStylePlay=null;
 
 	// Use this for initialization
 	public virtual void Start () {
-		myPrefabNewAdmob=GameObject.Find("myPrefabNewAdmob") as GameObject;
+		myPrefabNewAdmob=GameObject.Find("myPrefabNewAdmob");
 	
 
 // Scales GUI drawn in a 1920x1080 layout to the real screen size.

@@ -61,7 +61,6 @@ public class player : UnityEngine.MonoBehaviour {
     public UnityEngine.GameObject myPrefabNewAdmob;
     public UnityEngine.Matrix4x4 matrix;
     public virtual void Start() {
-        int myCount1 = 0;
         // GUI is laid out on a 1920x1080 virtual canvas and scaled to the real screen. The scale
         // is captured once, so a later resolution change is not picked up.
         matrix = UnityEngine.Matrix4x4.TRS(UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity, new UnityEngine.Vector3(UnityEngine.Screen.width / virtualWidth, UnityEngine.Screen.height / virtualHeight, 1f));
@@ -75,8 +74,8 @@ public class player : UnityEngine.MonoBehaviour {
         finalTrouilloMeterMax = 500f;
         finalTrouilloMeter = finalTrouilloMeterMax;
         _trouilloMeter = 0;
-        // myCount1 is always 0, so the down particle system emits nothing.
-        particleSysDown.maxParticles = ((int)(myCount1));
+        // The down particle system emits nothing.
+        particleSysDown.maxParticles = 0;
         _bParticleSysHit = false;
         _bParticleSysYes = false;
         _bDying = false;
@@ -85,10 +84,10 @@ public class player : UnityEngine.MonoBehaviour {
     }
     public virtual void ProcessAuthentication(bool success) {
         if (success) {
-            UnityEngine.Debug.Log(("Authenticated, checking achievements"));
+            UnityEngine.Debug.Log("Authenticated, checking achievements");
         }
         else {
-            UnityEngine.Debug.Log(("Failed to authenticate"));
+            UnityEngine.Debug.Log("Failed to authenticate");
         }
     }
     public static void _TrouilloMeter(float amount) {
@@ -103,32 +102,28 @@ public class player : UnityEngine.MonoBehaviour {
         return (1 + (1.5f * (1 - genRails.difficulty1_0)));
     }
     public virtual bool testJump() {
-        int jumped;
         // A jump fires on release of the primary button or a touch. The sound plays here, so every
         // call that returns true makes a sound.
         if (UnityEngine.Input.GetMouseButtonUp(0)) {
             GetComponent<UnityEngine.AudioSource>().PlayOneShot(soundJump);
-            jumped = (1);
+            return true;
         }
-        else {
-            jumped = (0);
-        }
-        return jumped != 0;
+        return false;
     }
     public virtual void ProcessAchiev(bool success) {
         if (success) {
-            UnityEngine.Debug.Log(("Achievement"));
+            UnityEngine.Debug.Log("Achievement");
         }
         else {
-            UnityEngine.Debug.Log(("Failed to get achiev"));
+            UnityEngine.Debug.Log("Failed to get achiev");
         }
     }
     public virtual void answerSubmit(bool success) {
         if (success) {
-            UnityEngine.Debug.Log(("score submitted"));
+            UnityEngine.Debug.Log("score submitted");
         }
         else {
-            UnityEngine.Debug.Log(("Failed to submit score"));
+            UnityEngine.Debug.Log("Failed to submit score");
         }
     }
     public virtual void Update() {
@@ -139,7 +134,7 @@ public class player : UnityEngine.MonoBehaviour {
             GetComponent<UnityEngine.AudioSource>().PlayOneShot(soundSlap);
         }
         if (_bParticleSysYes) {
-            UnityEngine.MonoBehaviour.print(("YES!!!!!!!!!!!!!!!!!!!!!!"));
+            UnityEngine.MonoBehaviour.print("YES!!!!!!!!!!!!!!!!!!!!!!");
             _bParticleSysYes = false;
             UnityEngine.Object.Instantiate(particleSysYes, whereParticleHit.position, UnityEngine.Quaternion.identity);
             playerAnimCtrl.SetTrigger(yesHash);
@@ -148,7 +143,7 @@ public class player : UnityEngine.MonoBehaviour {
         // Pending fear in _trouilloMeter is moved into finalTrouilloMeter at 5x per second of its
         // remaining amount, an exponential ease. At 60 fps about 8.3% transfers each frame.
         // Negative pending amounts drain the meter.
-        var unloseTrouillo = (_trouilloMeter * UnityEngine.Time.deltaTime * 5);
+        var unloseTrouillo = _trouilloMeter * UnityEngine.Time.deltaTime * 5;
         _trouilloMeter -= unloseTrouillo;
         finalTrouilloMeter += unloseTrouillo;
         // Reaching zero ends the run. The last run distance is always saved, but best distance,
@@ -196,7 +191,7 @@ public class player : UnityEngine.MonoBehaviour {
                     UnityEngine.Social.ReportProgress(ACH_1_KM, 100, (result => ProcessAchiev(result)));
                 }
                 // The leaderboard takes whole metres, so the cast truncates 123.9 to 123.
-                UnityEngine.Social.ReportScore(((long)(genRails.survivalDist)), "LEADERBOARD_ID_HALL_OF_FAME", (result => answerSubmit(result)));
+                UnityEngine.Social.ReportScore((long)genRails.survivalDist, "LEADERBOARD_ID_HALL_OF_FAME", (result => answerSubmit(result)));
             }
             // _bDying is consumed by the IDLE branch or by landing, and either one moves the
             // player to DEAD. The trigger here fires once per frame while the meter stays at zero.
@@ -210,8 +205,7 @@ public class player : UnityEngine.MonoBehaviour {
             headNoHat.GetComponent<UnityEngine.Renderer>().enabled = true;
             headHat.GetComponent<UnityEngine.Renderer>().enabled = false;
         }
-        var status = (_statusPlayer);
-        if (status == STATUSPLAYER.DEAD) {
+        if (_statusPlayer == STATUSPLAYER.DEAD) {
             if (_percentGameOver < 1) {
                 // The fade to game over takes nbSecBe4GameOver seconds and is clamped to exactly
                 // 1. The Retry and Menu buttons below only activate on an exact comparison with 1.
@@ -221,7 +215,7 @@ public class player : UnityEngine.MonoBehaviour {
                 }
             }
         }
-        else if (status == STATUSPLAYER.IDLE) {
+        else if (_statusPlayer == STATUSPLAYER.IDLE) {
             if (_bDying) {
                 _bDying = false;
                 _percentGameOver = 0;
@@ -237,7 +231,7 @@ public class player : UnityEngine.MonoBehaviour {
             }
             playerAnimCtrl.speed = 1;
         }
-        else if (status == STATUSPLAYER.BOUNCING) {
+        else if (_statusPlayer == STATUSPLAYER.BOUNCING) {
             if (bDoubleBoundAllowed && testJump()) {
                 playerAnimCtrl.SetTrigger(jumpHash);
                 // A double jump restarts the arc from t = 0 but keeps the current altitude, so the
@@ -250,7 +244,7 @@ public class player : UnityEngine.MonoBehaviour {
             }
             playerAnimCtrl.speed = calcAnimSpeed();
         }
-        else if (status == STATUSPLAYER.DOUBLEBOUNDING) {
+        else if (_statusPlayer == STATUSPLAYER.DOUBLEBOUNDING) {
             playerAnimCtrl.speed = calcAnimSpeed();
         }
         if (_statusPlayer != STATUSPLAYER.DEAD && jumpAltitudeDirection != 0) {
@@ -350,7 +344,7 @@ public class player : UnityEngine.MonoBehaviour {
             var clampedColor = UnityEngine.GUI.color;
             clampedColor.a = calcAlpha;
             UnityEngine.GUI.color = clampedColor;
-            buttonStylePlayerMeter.fontSize = ((int)((together * 128)));
+            buttonStylePlayerMeter.fontSize = (int)(together * 128);
             buttonStylePlayerMeter.fontSize = UnityEngine.Mathf.Clamp(buttonStylePlayerMeter.fontSize, 64, 128);
             if (together > 1) {
                 together = 1;

@@ -100,8 +100,6 @@ public class playerTuto : MonoBehaviour
     /// otherwise carry a dead state into a new run.
     /// </summary>
     public virtual void Start () {
-        int  nbar_of_spanws = 0;
-
 		jumpHash= Animator.StringToHash("TriggerJump");
 		hitHash= Animator.StringToHash("TriggerHit");
 		yesHash= Animator.StringToHash("TriggerYes");
@@ -112,9 +110,8 @@ public class playerTuto : MonoBehaviour
 		finalTrouilloMeterMax= 500f;
 		finalTrouilloMeter= finalTrouilloMeterMax;
 		_trouilloMeter= 0;
-		// nbar_of_spanws is always 0 here, so the down particle system starts with a zero particle
-		// cap.
-		particleSysDown.maxParticles= (int)(float)nbar_of_spanws;
+		// The down particle system starts with a zero particle cap.
+		particleSysDown.maxParticles= 0;
 		_bParticleSysHit= false;
 		_bParticleSysYes= false;
 		_bDying= false;
@@ -273,8 +270,7 @@ public class playerTuto : MonoBehaviour
 			}
 			// Apply altitude
             var vect = transform.localPosition;
-            var y = jumpAltitude;
-            vect.y = y;
+            vect.y = jumpAltitude;
             transform.localPosition = vect;
 		}
 		
