@@ -166,8 +166,7 @@ public class genRails : MonoBehaviour {
             survivalDistMax=500.0f;
             PlayerPrefs.SetFloat("SOLOMONWR",survivalDistMax);
         }
-        // -1 stops the screen from dimming during play.
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
 		listRailsGenerated = new GameObject[nbRails];
         listMonstersGenerated = new GameObject[nbRails];
@@ -239,11 +238,11 @@ public class genRails : MonoBehaviour {
         // The 13 milestones are parallel arrays. The last two are the stored last and best records
         // and are only placed if those distances are reached.
         nbBannersCalculated=13;
-        _listDistAllBanners= new float[13];
-        listBDistAllBanners = new bool[13];
-        listBBisDistAllBanners =  new bool[13];
-        _listLabelAllBanners = new string[13];
-        _listLongLabelAllBanners = new string[13];
+        _listDistAllBanners= new float[nbBannersCalculated];
+        listBDistAllBanners = new bool[nbBannersCalculated];
+        listBBisDistAllBanners =  new bool[nbBannersCalculated];
+        _listLabelAllBanners = new string[nbBannersCalculated];
+        _listLongLabelAllBanners = new string[nbBannersCalculated];
 
 
         _listDistAllBanners[0]=50.0f;
