@@ -85,26 +85,26 @@ public class genRails : MonoBehaviour {
 		if(Random.Range(0, chances)==0)
 		{
             cptLastTimeWorked=chances;
-			int tempforfree=0;
+			int freeSlot=0;
             // Finds the first free slot. When all nbRails slots are taken, the new monster is
             // skipped.
-            for(;tempforfree<listMonstersGenerated.Length && listMonstersGenerated[tempforfree]!=null;tempforfree++)
+            for(;freeSlot<listMonstersGenerated.Length && listMonstersGenerated[freeSlot]!=null;freeSlot++)
             {
             }
 			
-			if(tempforfree<listMonstersGenerated.Length && listMonstersGenerated[tempforfree]==null)
+			if(freeSlot<listMonstersGenerated.Length && listMonstersGenerated[freeSlot]==null)
 			{
 			    // Random.Range with ints excludes the top value, so a prefab is picked from
 			    // indices 0 to 5. listMonstersPrefabs needs at least 6 entries.
-			    listMonstersGenerated[tempforfree] = (GameObject)Instantiate(listMonstersPrefabs[Random.Range(0, 6)], Vector3.zero, Quaternion.identity);
-				listMonstersGenerated[tempforfree].transform.parent = listRailsGenerated[idnewrail].transform;
-                listMonstersGenerated[tempforfree].transform.localPosition = Vector3.zero;
-                listMonstersGenerated[tempforfree].transform.localRotation = Quaternion.identity;
-                monsterLife tempoInside=(monsterLife)listMonstersGenerated[tempforfree].GetComponent("monsterLife");
+			    listMonstersGenerated[freeSlot] = (GameObject)Instantiate(listMonstersPrefabs[Random.Range(0, 6)], Vector3.zero, Quaternion.identity);
+				listMonstersGenerated[freeSlot].transform.parent = listRailsGenerated[idnewrail].transform;
+                listMonstersGenerated[freeSlot].transform.localPosition = Vector3.zero;
+                listMonstersGenerated[freeSlot].transform.localRotation = Quaternion.identity;
+                monsterLife newMonster=(monsterLife)listMonstersGenerated[freeSlot].GetComponent("monsterLife");
                 // The monster starts on the last slot, which is where the new rail goes, and its
                 // idRail then counts down as rails shift.
-                tempoInside.idRail = nbRails-1;
-                listMonstersGenerated[tempforfree].transform.localScale = new Vector3(1,1,1);
+                newMonster.idRail = nbRails-1;
+                listMonstersGenerated[freeSlot].transform.localScale = new Vector3(1,1,1);
 			} else
 			{
 				print("too many monsters!");
@@ -172,8 +172,8 @@ public class genRails : MonoBehaviour {
         listMonstersGenerated = new GameObject[nbRails];
 
         _listBossDistToGenerate= new float[listBossDistToGenerate.Length];
-        for(int tempo=0;tempo!=listBossDistToGenerate.Length;tempo++)
-            _listBossDistToGenerate[tempo]=listBossDistToGenerate[tempo];
+        for(int bossIndex=0;bossIndex!=listBossDistToGenerate.Length;bossIndex++)
+            _listBossDistToGenerate[bossIndex]=listBossDistToGenerate[bossIndex];
 
 		// The first idStart rails are always prefab 0, so the start is straight. appearDist begins
 		// at -2 and adds the distance between consecutive rail origins.
@@ -342,23 +342,23 @@ public class genRails : MonoBehaviour {
         // Each milestone fires twice, each time only once. The survivalDist crossing plays the
         // player's particle effect. The appearDist crossing places a banner at the far end of the
         // track, ahead of the player.
-        for(int tempoo=0;tempoo<_listDistAllBanners.Length;tempoo++)
+        for(int bannerIndex=0;bannerIndex<_listDistAllBanners.Length;bannerIndex++)
         {
-           if(!listBBisDistAllBanners[tempoo])
-            if(!(survivalDist<=_listDistAllBanners[tempoo]))
+           if(!listBBisDistAllBanners[bannerIndex])
+            if(!(survivalDist<=_listDistAllBanners[bannerIndex]))
             {
-                listBBisDistAllBanners[tempoo]=true;
-                print("yes!"+survivalDist+" compared to "+_listDistAllBanners[tempoo]);
+                listBBisDistAllBanners[bannerIndex]=true;
+                print("yes!"+survivalDist+" compared to "+_listDistAllBanners[bannerIndex]);
                 player._bParticleSysYes=true;
             }
 
 
-            if(!listBDistAllBanners[tempoo])
-            if(!(appearDist<=_listDistAllBanners[tempoo]))
+            if(!listBDistAllBanners[bannerIndex])
+            if(!(appearDist<=_listDistAllBanners[bannerIndex]))
             {
-                listBDistAllBanners[tempoo]=true;
+                listBDistAllBanners[bannerIndex]=true;
                 GameObject tempbanner = (GameObject)Instantiate(BannerPrefab , parentEndRail.transform.position, parentEndRail.transform.rotation);
-                ((myBanner)tempbanner.GetComponent("myBanner")).initMyText(_listLongLabelAllBanners[tempoo],new Color(1,1,1,1),0.1f,33);
+                ((myBanner)tempbanner.GetComponent("myBanner")).initMyText(_listLongLabelAllBanners[bannerIndex],new Color(1,1,1,1),0.1f,33);
                 tempbanner.transform.parent=listRailsGenerated[nbRails-2].transform;
             }
         }

@@ -136,9 +136,9 @@ public class monsterLife : MonoBehaviour {
             }
             foreach(Renderer rr in allRenderers){
 				// Alpha is the fraction of the fade done: 0.5 s into a 1 s fade gives alpha 0.5.
-				var ne=transparencyDuration/transparencyDurationMax;
+				var alpha=transparencyDuration/transparencyDurationMax;
                 var c=rr.renderer.material.color;
-				c.a=ne;
+				c.a=alpha;
                 rr.renderer.material.color=c;
             }//foreach(rr)
 			

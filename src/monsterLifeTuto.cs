@@ -126,9 +126,9 @@ public class monsterLifeTuto : MonoBehaviour {
                 transparentDirection=0;
             }
             foreach(Renderer rr in allRenderers){
-				var ne=transparencyDuration/transparencyDurationMax;
+				var alpha=transparencyDuration/transparencyDurationMax;
                 var c=rr.renderer.material.color;
-				c.a=ne;
+				c.a=alpha;
                 rr.renderer.material.color=c;
             }//foreach(rr)
 

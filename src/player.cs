@@ -143,9 +143,9 @@ public class player : UnityEngine.MonoBehaviour {
         // Pending fear in _trouilloMeter is moved into finalTrouilloMeter at 5x per second of its
         // remaining amount, an exponential ease. At 60 fps about 8.3% transfers each frame.
         // Negative pending amounts drain the meter.
-        var unloseTrouillo = _trouilloMeter * UnityEngine.Time.deltaTime * 5;
-        _trouilloMeter -= unloseTrouillo;
-        finalTrouilloMeter += unloseTrouillo;
+        var attenuation = _trouilloMeter * UnityEngine.Time.deltaTime * 5;
+        _trouilloMeter -= attenuation;
+        finalTrouilloMeter += attenuation;
         // Reaching zero ends the run. The last run distance is always saved, but best distance,
         // achievements and the leaderboard are only touched when this run beats the stored best.
         if (finalTrouilloMeter < 0) {
